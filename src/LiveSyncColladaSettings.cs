@@ -1,0 +1,92 @@
+using System;
+using System.Runtime.InteropServices;
+using System.Runtime.ExceptionServices;
+using System.Diagnostics.CodeAnalysis;
+
+namespace LiveSyncNET {
+	public partial class LiveSyncColladaSettings : IDisposable {
+		public delegate void ExporterCallback(LiveSyncColladaState state, float progress);
+
+
+		/// <summary>
+		/// Casts without a range check, so an unknown native state reaches handlers as an undefined
+		/// enum value.
+		/// </summary>
+		internal void Dispatch(uint state, float progress) {
+			ProgressEvent?.Invoke((LiveSyncColladaState)state, progress);
+		}
+
+
+		internal unsafe void* liveColladaSettings; //LiveSyncDocument::ColladaSettings*
+
+
+		/// <summary>
+		/// This object will be pinned in the mmemory and passed as a handle to the dll.
+		/// The data behind this handle will be accessible (read and write) by the dll until
+		/// we free the handle. Directly after, The GC might clear this object and any access through
+		/// this handle will give some unexpected behavior.
+		/// </summary>
+		internal GCHandle delegateHandle;
+
+
+		public event ExporterCallback ProgressEvent;
+
+		protected void raise_ProgressEvent(LiveSyncColladaState value0, float value1) {
+			ProgressEvent?.Invoke(value0, value1);
+		}
+
+
+		#region clean up
+
+		private void Dispose_lambda() {
+			ReleaseNative();
+		}
+
+
+		private unsafe void ReleaseNative() {
+			void* ptrToRelease = liveColladaSettings;
+
+
+			if (ptrToRelease != null) {
+				// Settings are released before their memory is deleted; the reverse order would
+				// work on freed memory.
+				LiveCollada.Settings_release(ptrToRelease);
+
+				DeleteStructLiveSyncColladaSettings(ptrToRelease);
+			}
+
+
+			liveColladaSettings = null;
+
+			// Freed after the native settings are gone, so the dll can no longer use it. The check
+			// avoids Free throwing on an unallocated handle.
+			if (delegateHandle.IsAllocated) {
+				delegateHandle.Free();
+			}
+		}
+
+
+		[HandleProcessCorruptedStateExceptions]
+		protected virtual void Dispose([MarshalAs(UnmanagedType.U1)] bool disposing) {
+			if (disposing) {
+				Dispose_lambda();
+			}
+			else {
+				ReleaseNative();
+			}
+		}
+
+
+		~LiveSyncColladaSettings() {
+			Dispose(false);
+		}
+
+
+		public void Dispose() {
+			Dispose(true);
+			GC.SuppressFinalize(this);
+		}
+
+		#endregion
+	}
+}
