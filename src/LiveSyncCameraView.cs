@@ -19,6 +19,10 @@ namespace LiveSyncNET {
 		//
 		internal unsafe void* liveCamera; //LiveSyncCameraView
 
+		private static unsafe void DeleteStructLiveSyncCameraView(void* ptr) {
+			Marshal.FreeHGlobal((IntPtr)ptr);
+		}
+
 
 		#region operators
 

@@ -19,6 +19,10 @@ namespace LiveSyncNET {
 
 		internal unsafe void* liveColladaSettings; //LiveSyncDocument::ColladaSettings*
 
+		private static unsafe void DeleteStructLiveSyncColladaSettings(void* ptr) {
+			Marshal.FreeHGlobal((IntPtr)ptr);
+		}
+
 
 		/// <summary>
 		/// This object will be pinned in the mmemory and passed as a handle to the dll.

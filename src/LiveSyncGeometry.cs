@@ -24,6 +24,17 @@ namespace LiveSyncNET {
 		}
 		internal unsafe void* liveGeometry;
 
+		// Size of struct LiveSyncGeometry in stubs/LiveCollada.c: three uint64 counts and three pointers.
+		private const int SizeOfLiveSyncGeometry = 48;
+
+		private static IntPtr NewStructLiveSyncGeometry() {
+			return Marshal.AllocHGlobal(SizeOfLiveSyncGeometry);
+		}
+
+		private static unsafe void DeleteStructLiveSyncGeometry(void* ptr) {
+			Marshal.FreeHGlobal((IntPtr)ptr);
+		}
+
 		/// <summary>
 		/// If the native constructor throws, the raw memory is deleted and the exception rethrown.
 		/// If allocation returns null, the wrapper holds null and acts as an empty geometry: Clear
@@ -35,7 +46,7 @@ namespace LiveSyncNET {
 			void* created = null;
 			try {
 				if (ptrMem != null) {
-					created = UnsafeNativeMethods.LiveSyncGeometry_new(ptrMem, nPoints, nIndices, nUVSet);
+					created = LiveCollada.LiveSyncGeometry_new(ptrMem, nPoints, nIndices, nUVSet);
 				}
 			}
 			catch {
@@ -54,7 +65,7 @@ namespace LiveSyncNET {
 			try {
 				if (ptrMem != null) {
 					// Same as the sized constructor with 0 points, 0 indices and 1 UV set.
-					created = UnsafeNativeMethods.LiveSyncGeometry_new(ptrMem, 0, 0, 1);
+					created = LiveCollada.LiveSyncGeometry_new(ptrMem, 0, 0, 1);
 				}
 			}
 			catch {
@@ -124,6 +135,19 @@ namespace LiveSyncNET {
 		[return: MarshalAs(UnmanagedType.U1)]
 		public bool Merge(LiveSyncGeometry srcGeometry, ref UInt64 pointOfs, ref UInt64 indicesOfs) {
 			return Merge(srcGeometry, ref pointOfs, ref indicesOfs, (float[])null, false, false);
+		}
+		[return: MarshalAs(UnmanagedType.U1)]
+		public unsafe bool Merge(LiveSyncGeometry srcGeometry, ref UInt64 pointOfs, ref UInt64 indicesOfs, float[] matrix, bool flipFaces, bool flipV) {
+			bool merged;
+			void* ptrA = liveGeometry;
+			void* ptrB = srcGeometry.liveGeometry;
+			if (ptrA != null && ptrB != null) {
+				merged = LiveCollada.LiveSyncGeometry_merge(ptrA, ptrB, ref pointOfs, ref indicesOfs, matrix, flipFaces, flipV);
+			}
+			else {
+				merged = false;
+			}
+			return merged;
 		}
 
 

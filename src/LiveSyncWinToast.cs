@@ -12,6 +12,10 @@ namespace LiveSyncNET {
 
 		internal unsafe void* liveToast; //LiveSyncWinToast
 
+		private static unsafe void DeleteStructLiveSyncWinToast(void* ptr) {
+			Marshal.FreeHGlobal((IntPtr)ptr);
+		}
+
 
 		/// <summary>
 		/// This object will be pinned in the mmemory and passed as a handle to the dll.

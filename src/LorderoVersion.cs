@@ -18,6 +18,30 @@ namespace LiveSyncNET {
 		public static bool StartLorderoVersion(LorderoVersion version) {
 			return StartLorderoVersion(version, "", -1);
 		}
+		[return: MarshalAs(UnmanagedType.U1)]
+		public static unsafe bool StartLorderoVersion(LorderoVersion version, string filePath, int timeout) {
+			bool started;
+			void* ptrA = version.lorderoVersion;
+			if (ptrA != null) {
+				started = LiveCollada.LorderoVersion_start(ptrA, filePath, timeout);
+			}
+			else {
+				started = false;
+			}
+			return started;
+		}
+
+
+		// Size of struct LorderoVersion in stubs/LiveCollada.c: four ints.
+		private const int SizeOfLorderoVersion = 16;
+
+		private static IntPtr NewStructLorderoVersion() {
+			return Marshal.AllocHGlobal(SizeOfLorderoVersion);
+		}
+
+		private static unsafe void DeleteStructLorderoVersion(void* ptr) {
+			Marshal.FreeHGlobal((IntPtr)ptr);
+		}
 
 
 		/// <summary>
