@@ -39,9 +39,9 @@ namespace LiveSyncNET {
 				return false;
 			}
 
-			// Two non-null wrappers count as equal when their hash codes match, not only when they
-			// are the same instance.
-			return a.GetHashCode() == b.GetHashCode();
+			// Two non-null wrappers count as equal only when they are the same instance; distinct
+			// views can share a hash code.
+			return System.Object.ReferenceEquals(a, b);
 		}
 
 

@@ -52,6 +52,12 @@ public class EventTests {
 		Assert.True(view == view);
 #pragma warning restore CS1718
 		Assert.False(view == other);
+		var byHash = new Dictionary<int, LiveSyncCameraView>();
+		var next = new LiveSyncCameraView();
+		while (byHash.TryAdd(next.GetHashCode(), next)) {
+			next = new LiveSyncCameraView();
+		}
+		Assert.False(next == byHash[next.GetHashCode()]);
 		view.Dispose();
 		view.Dispose();
 	}
