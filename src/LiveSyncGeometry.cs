@@ -80,7 +80,7 @@ namespace LiveSyncNET {
 
 		#region clean up
 
-		private void Dispose_lambda() {
+		private void DisposeExplicitly() {
 			ReleaseNative();
 		}
 
@@ -105,7 +105,7 @@ namespace LiveSyncNET {
 		[HandleProcessCorruptedStateExceptions]
 		protected virtual void Dispose([MarshalAs(UnmanagedType.U1)] bool disposing) {
 			if (disposing) {
-				Dispose_lambda();
+				DisposeExplicitly();
 			}
 			else {
 				ReleaseNative();

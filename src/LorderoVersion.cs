@@ -141,7 +141,7 @@ namespace LiveSyncNET {
 
 		#region clean up
 
-		private void Dispose_lambda() {
+		private void DisposeExplicitly() {
 			ReleaseNative();
 		}
 
