@@ -35,8 +35,8 @@ namespace LiveSyncNET {
 
 		public event ExporterCallback ProgressEvent;
 
-		protected void raise_ProgressEvent(LiveSyncColladaState value0, float value1) {
-			ProgressEvent?.Invoke(value0, value1);
+		protected void raise_ProgressEvent(LiveSyncColladaState state, float progress) {
+			ProgressEvent?.Invoke(state, progress);
 		}
 
 

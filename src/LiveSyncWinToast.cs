@@ -28,8 +28,8 @@ namespace LiveSyncNET {
 
 		public event ToastCallback ToastEvent;
 
-		protected void raise_ToastEvent(ToastNotificationEvent value0) {
-			ToastEvent?.Invoke(value0);
+		protected void raise_ToastEvent(ToastNotificationEvent ev) {
+			ToastEvent?.Invoke(ev);
 		}
 
 
