@@ -134,7 +134,7 @@ namespace LiveSyncNET {
 		}
 		[return: MarshalAs(UnmanagedType.U1)]
 		public bool Merge(LiveSyncGeometry srcGeometry, ref UInt64 pointOfs, ref UInt64 indicesOfs) {
-			return Merge(srcGeometry, ref pointOfs, ref indicesOfs, (float[])null, false, false);
+			return Merge(srcGeometry, ref pointOfs, ref indicesOfs, null, false, false);
 		}
 		[return: MarshalAs(UnmanagedType.U1)]
 		public unsafe bool Merge(LiveSyncGeometry srcGeometry, ref UInt64 pointOfs, ref UInt64 indicesOfs, float[] matrix, bool flipFaces, bool flipV) {

@@ -197,10 +197,9 @@ namespace LiveSyncNET {
 				return major;
 			}
 			set {
-				int major = value;
 				void* ptrA = lorderoVersion;
 				if (ptrA != null) {
-					*(int*)ptrA = major;
+					*(int*)ptrA = value;
 				}
 			}
 		}
