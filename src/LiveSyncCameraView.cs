@@ -14,8 +14,8 @@ namespace LiveSyncNET {
 		}
 
 
-		// this handle mixes both C and an C++ classes. Declared as a void so we don't have
-		// any issue with the compiler when using the cli to expose it to a C#,VB, Javq etc
+		// this handle mixes both C and C++ classes. Declared as a void so we don't have
+		// any issue with the compiler when using the cli to expose it to a C#, VB, Java etc
 		//
 		internal unsafe void* liveCamera; //LiveSyncCameraView
 

@@ -18,7 +18,7 @@ namespace LiveSyncNET {
 
 
 		/// <summary>
-		/// This object will be pinned in the mmemory and passed as a handle to the dll.
+		/// This object will be pinned in the memory and passed as a handle to the dll.
 		/// The data behind this handle will be accessible (read and write) by the dll until
 		/// we free the handle. Directly after, The GC might clear this object and any access through
 		/// this handle will give some unexpected behavior.
